@@ -1,0 +1,89 @@
+using UnityEngine;
+
+/// <summary>
+/// A draggable cover that follows the touch, reports itself once when pulled far enough, and
+/// bounces back on release.
+/// </summary>
+public class PeekABooPartController : MonoBehaviour {
+
+	[SerializeField] Vector3 offset;
+	Vector3 defaultLocalPosition;
+
+	public Transform hidingPos;
+
+	bool isPeeked;
+	public bool IsPeeked { get { return isPeeked;} }
+
+
+	void OnDrag() {
+		Vector3 dragPosScreen = CameraInputController.Instance.CurrentInputTouchPosition;
+
+		Vector3 defaultPos = base.transform.parent.localToWorldMatrix.MultiplyVector(defaultLocalPosition);
+		
+		// The depth is the camera distance to the rest position, so the drag stays on that plane.
+		dragPosScreen.z = (defaultPos - CameraInputController.Instance.transform.position).magnitude;
+		
+		Vector3 dragPos  = CameraInputController.Instance.camera.ScreenToWorldPoint(dragPosScreen);
+		
+		Vector3 moveSum = dragPos - defaultPos;
+
+		float mag = moveSum.magnitude;
+
+		// Beyond 3.5 units the pull is damped. At a magnitude of 5.5 the offset becomes 3.5 + 3 *
+		// 0.15 = 3.95.
+		if (mag > 3.5f) {
+			moveSum = moveSum.normalized * (3.5f + (mag - 2.5f) * .15f);
+
+			if (!isPeeked) {
+				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), base.transform.parent.localToWorldMatrix.MultiplyVector(defaultLocalPosition), CameraInputController.Instance.camera, true);
+				
+				isPeeked = true;
+
+				PeekABooController.Instance.PlayerTriedPart();
+
+            }
+		}
+
+        // Parts can be lifted but never pushed below their rest height.
+        moveSum.y = Mathf.Max(moveSum.y, 0);
+		base.transform.position = defaultPos + moveSum + offset;
+
+	}
+	
+	void OnPress(bool press) {
+		if (press) {
+			// cancel
+			Go.killAllTweensWithTarget(base.transform);
+		} else {
+			
+			Vector3 endPos = base.transform.parent.localToWorldMatrix.MultiplyVector(defaultLocalPosition);
+			
+			// On release the part arcs 8 units up and bounces down to its rest position.
+			GoSpline moveSpine = new GoSpline(new Vector3[] {
+				base.transform.position, 
+				endPos + Vector3.up * 8, 
+				endPos
+			});
+			moveSpine.buildPath();
+			
+			Go.to(base.transform, 0.8f, new GoTweenConfig().positionPath(moveSpine).setEaseType(GoEaseType.BounceOut));
+		}
+	}
+
+	void Nudge() {
+		if (!isPeeked) {
+			Go.to(base.transform, 0.5f, new GoTweenConfig().shake(new Vector3(0.2f, 0.2f, 0.2f)));
+	        
+			// It keeps nudging every 3 to 9 seconds until it is peeked.
+			Invoke("Nudge", Random.Range(3f, 9f));
+		}
+	}
+	
+	void Start() {
+		Invoke("Nudge", Random.Range(3f, 9f));
+	}
+
+	void Awake() {
+		defaultLocalPosition = base.transform.localPosition;
+	}
+}

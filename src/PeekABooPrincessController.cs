@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class PeekABooPrincessController : MonoBehaviour {
+
+	#pragma warning disable
+
+	[SerializeField] Transform target;
+
+	#pragma warning restore
+
+	/// <summary>
+	/// Scales the target up to full size over 0.1 seconds.
+	/// </summary>
+	public void Appear() {
+		GoTweenConfig gtc = new GoTweenConfig().scale(Vector3.one).setEaseType(GoEaseType.ExpoOut);
+		Go.to(target.transform, 0.1f, gtc);
+
+	}
+
+}

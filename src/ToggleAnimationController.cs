@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Each click plays the clip forward or backward in turn, and the first click pays out coins once.
+/// </summary>
+public class ToggleAnimationController : MonoBehaviour {
+
+	bool isPeeked; 
+	private bool isForward = true;
+
+	void OnClick() {
+
+		base.animation[base.animation.clip.name].speed = isForward ? 1: -1;
+		base.animation[base.animation.clip.name].time = isForward ? 0 : base.animation[base.animation.clip.name].length ;
+
+		// open || close next
+		// forward || backward
+
+		if (!base.animation.isPlaying) {
+			// Play is not restarted while playing, so a reversed click turns the current playback
+			// around.
+			base.animation.Play();	
+		}
+		
+		isForward = !isForward;
+
+		if (!isPeeked) {
+			FlyingCoinManager.Instance.Collect(Random.Range(2, 7), base.transform, CameraInputController.Instance.camera, true);
+			isPeeked = true;
+		}
+
+	}
+
+}
