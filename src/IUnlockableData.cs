@@ -39,7 +39,7 @@ public abstract class IUnlockableData : MonoBehaviour
 			return;
 		}
 
-		isUnlocked = saveDataString.GetBool(ID, 0);
+		isUnlocked = saveDataString.GetBool(ID, 0, false);
 	}
 
 	public string[] GetSaveString()

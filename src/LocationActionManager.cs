@@ -12,7 +12,7 @@ public class LocationActionManager : MonoBehaviour {
 	void Awake() {
 		// Inactive children are excluded, so they never run.
 		actions = GetComponentsInChildren<LocationActionData>(false);
-		actions = RenvoNix.SortComponentsByGameObjectName<LocationActionData>(actions);
+		actions = FFTools.SortComponentsByGameObjectName<LocationActionData>(actions);
 
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FullSerializer;
 
 /// <summary>
 /// Orders the active BuildStepData children by GameObject name, so names set the build order.
