@@ -1,9 +1,8 @@
+using UnityEngine;
 using Xunit;
 
 // The engine stand-in is one static world, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-using UnityEngine;
 
 /// <summary>
 /// Each test starts the engine over with the example's levels, empty PlayerPrefs and a fixed seed.
