@@ -102,8 +102,12 @@ public class SceneManager : Singleton<SceneManager>
 		}
 		else if (isSceneDone && !isMapShown && UIMapPanelController.Instance != null)
 		{
+			// A map the player has already opened is left as it is.
 			isMapShown = true;
-			UIMapPanelController.Instance.StartCoroutine(UIMapPanelController.Instance.TransitionToNext(CurrentScene, false));
+			if (!UIMapPanelController.Instance.IsMapActive)
+			{
+				UIMapPanelController.Instance.StartCoroutine(UIMapPanelController.Instance.TransitionToNext(CurrentScene, false));
+			}
 		}
 	}
 

@@ -17,4 +17,19 @@ public abstract class GameTest
 		Random.seed = 1;
 		Levels.Register();
 	}
+
+	protected static void Start(string level, float seconds)
+	{
+		EngineHost.StartLevel(level);
+		EngineHost.Run(seconds);
+	}
+
+	protected static void Run(float seconds) { EngineHost.Run(seconds); }
+
+	protected static int Coins { get { return GeneralDataManager.Instance.NumCoins; } }
+
+	/// <summary>How many times the sound was played since the last reset.</summary>
+	protected static int Played(SoundEffectID id) { return EngineHost.Lines.FindAll(l => l == "sound " + id).Count; }
+
+	protected static T Find<T>() where T : Object { return (T)Object.FindObjectOfType(typeof(T)); }
 }
