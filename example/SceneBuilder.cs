@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-static class SceneBuilder
+public static class SceneBuilder
 {
 	/// <summary>Pixels to world units under a UI root, as NGUI's root scales them.</summary>
 	public const float UIScale = 2f / 720f;

@@ -91,6 +91,7 @@ public class BuildSceneController : BaseSceneController
         Singleton<UIScreenWipeController>.Instance.Open();
 
         structureController.Init();
+        StartCoroutine(WaitAndDisplaytutorial());
     }
 
     /// <summary>

@@ -14,5 +14,6 @@ public static partial class Levels
 		EngineHost.RegisterLevel("Data", Data);
 		EngineHost.RegisterLevel("UI", UI);
 		EngineHost.RegisterLevel("FirstRunReset", FirstRunReset);
+		EngineHost.RegisterLevel("Build", Build);
 	}
 }
