@@ -8,7 +8,7 @@ public static partial class Levels
 {
 	/// <summary>The vehicles: name, price; the first is unlocked from the start.</summary>
 	public static readonly string[] VehicleNames = { "Car", "Truck", "Digger" };
-	public static readonly int[] VehiclePrices = { 0, 30, 60 };
+	public static readonly int[] VehiclePrices = { 0, 20, 50 };
 
 	/// <summary>Each location level and the location it lies in.</summary>
 	static readonly string[,] LocationScenes =

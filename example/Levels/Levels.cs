@@ -15,5 +15,6 @@ public static partial class Levels
 		EngineHost.RegisterLevel("UI", UI);
 		EngineHost.RegisterLevel("FirstRunReset", FirstRunReset);
 		EngineHost.RegisterLevel("Build", Build);
+		EngineHost.RegisterLevel("VehicleSelector", VehicleSelector);
 	}
 }
