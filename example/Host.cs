@@ -161,7 +161,8 @@ public static class Host
 		return false;
 	}
 
-	/// <summary>Time, loaded level, each scene controller's done flag, coins; the map's unlocked destinations while it is open.</summary>
+	/// <summary>Time, loaded level, each scene controller's done flag, the main camera's place, coins;
+	/// the map's unlocked destinations while it is open.</summary>
 	public static string Status()
 	{
 		StringBuilder s = new StringBuilder();
@@ -173,6 +174,7 @@ public static class Host
 			if (scene != null) scenes.Add(scene.GetType().Name + (scene.IsDone ? ":done" : ":running"));
 		}
 		s.Append(" scenes=").Append(scenes.Count == 0 ? "-" : string.Join(",", scenes));
+		if (Camera.main != null) s.Append(" camera=").Append(Camera.main.transform.position);
 		s.Append(" coins=").Append(GeneralDataManager.Instance == null ? "-" : GeneralDataManager.Instance.NumCoins.ToString());
 		UIMapPanelController map = UIMapPanelController.Instance;
 		if (map != null && map.IsMapActive)

@@ -111,6 +111,7 @@ public class BuildSceneController : BaseSceneController
 	public		virtual		void		Exit()
 	{
         isDone = true;
+        if (OnBuildSceneController != null) OnBuildSceneController();
 	}
 
 	public	event BuildSceneController.EventHandler OnBuildSceneController;

@@ -16,5 +16,7 @@ public static partial class Levels
 		EngineHost.RegisterLevel("FirstRunReset", FirstRunReset);
 		EngineHost.RegisterLevel("Build", Build);
 		EngineHost.RegisterLevel("VehicleSelector", VehicleSelector);
+		EngineHost.RegisterLevel(DriveLevel, LaneDrive);
+		EngineHost.RegisterLevel("Location", Location);
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's built-in components. Plain: no rendering, no audio output and no
 // physics engine, but every value the game reads back is computed: camera projection on a fixed
 // screen, axis-aligned box colliders with raycasts and enter messages, animation state times,
-// audio sources that play for their clip's length (and print "sound <clip>").
+// audio sources that play for their clip's length (and print "sound <clip>"; animations print
+// "animation <clip>").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -461,7 +462,8 @@ namespace UnityEngine
 		public float speed { get; set; } = 1;
 	}
 
-	/// <summary>A playing state moves its time by speed each second and stops past its ends.</summary>
+	/// <summary>A playing state moves its time by speed each second and stops past its ends; playing
+	/// prints "animation &lt;clip&gt;".</summary>
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		List<AnimationState> states = new List<AnimationState>();
@@ -502,6 +504,7 @@ namespace UnityEngine
 				}
 			}
 			state.playing = true;
+			EngineHost.Print("animation " + animation);
 			return true;
 		}
 

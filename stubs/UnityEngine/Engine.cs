@@ -463,7 +463,7 @@ namespace UnityEngine
 			try
 			{
 				copy = CopyTree(source.transform, map);
-				foreach (KeyValuePair<object, object> pair in map)
+				foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
 				{
 					if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, pair.Key is MonoBehaviour);
 				}
@@ -517,7 +517,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (serializedOnly && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 					f.SetValue(target, CopyValue(f.GetValue(source), map));
 				}
