@@ -71,6 +71,13 @@ public static class SceneBuilder
 		return box;
 	}
 
+	public static ParticleSystem Particles(GameObject go, bool playOnAwake)
+	{
+		ParticleSystem particles = go.AddComponent<ParticleSystem>();
+		particles.playOnAwake = playOnAwake;
+		return particles;
+	}
+
 	public static AudioClip Sound(string name, float length = 0.5f) { return new AudioClip(name, length); }
 
 	public static AnimationClip Clip(string name, float length) { return new AnimationClip(name, length); }

@@ -67,4 +67,18 @@ public class LaneDriveTests : GameTest
 		Assert.Equal("Location", Application.loadedLevelName);
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	[Fact]
+	public void ADestinationPickedInTheSameLocationIsLoadedWithoutTheDrive()
+	{
+		Start("Cutscene", 1);
+		Host.Tap("SkipButton");
+		Run(8);
+
+		Host.Tap("MapLocation");
+		Run(3);
+
+		Assert.Equal("Location", Application.loadedLevelName);
+		Assert.DoesNotContain("level LSRoad", EngineHost.Lines);
+	}
 }

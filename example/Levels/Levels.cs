@@ -18,5 +18,6 @@ public static partial class Levels
 		EngineHost.RegisterLevel("VehicleSelector", VehicleSelector);
 		EngineHost.RegisterLevel(DriveLevel, LaneDrive);
 		EngineHost.RegisterLevel("Location", Location);
+		EngineHost.RegisterLevel("Cutscene", Cutscene);
 	}
 }

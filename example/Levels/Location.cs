@@ -97,7 +97,7 @@ public static partial class Levels
 		boulder.Add<BoulderController>()
 			.Set("slidingController", controller)
 			.Set("starPool", starPool.GetComponent<GameObjectPoolController>())
-			.Set("crashParticles", Obj("Crash", boulder).Add<ParticleSystem>())
+			.Set("crashParticles", Particles(Obj("Crash", boulder), false))
 			.Set("health", 3)
 			.Set("graphics", graphics)
 			.Set("tex", new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) });

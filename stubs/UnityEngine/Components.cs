@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's built-in components. Plain: no rendering, no audio output and no
 // physics engine, but every value the game reads back is computed: camera projection on a fixed
 // screen, axis-aligned box colliders with raycasts and enter messages, animation state times,
-// audio sources that play for their clip's length (and print "sound <clip>"; animations print
-// "animation <clip>").
+// audio sources that play for their clip's length. Playing prints a line: "sound <clip>",
+// "animation <clip>", "particles <object>".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -290,21 +290,29 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Counts what it emits; plays from the start, as with Unity's play-on-awake.</summary>
+	/// <summary>Counts what it emits; plays from the start when playOnAwake is set; Play prints
+	/// "particles &lt;object&gt;".</summary>
 	public sealed class ParticleSystem : Component
 	{
 		public float duration = 5;
 		public bool enableEmission = true;
+		public bool playOnAwake = true;
 		public Color startColor = Color.white;
-		[NonSerialized] bool playing = true;
+		[NonSerialized] bool? playing;
 		[NonSerialized] int count;
 
-		public bool isPlaying { get { return playing; } }
+		public bool isPlaying { get { return playing ?? playOnAwake; } }
 		public int particleCount { get { return count; } }
 
 		public void Emit(int count) { this.count += count; }
 		public void Clear() { count = 0; }
-		public void Play() { playing = true; }
+
+		public void Play()
+		{
+			playing = true;
+			EngineHost.Print("particles " + name);
+		}
+
 		public void Stop() { playing = false; }
 	}
 
