@@ -19,5 +19,6 @@ public static partial class Levels
 		EngineHost.RegisterLevel(DriveLevel, LaneDrive);
 		EngineHost.RegisterLevel("Location", Location);
 		EngineHost.RegisterLevel("Cutscene", Cutscene);
+		EngineHost.RegisterLevel("Fire", Fire);
 	}
 }

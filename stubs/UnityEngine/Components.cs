@@ -273,13 +273,18 @@ namespace UnityEngine
 			{
 				ParticleSystem ps = c as ParticleSystem;
 				if (ps == null || !ps.isPlaying || !ps.enableEmission || ps.destroyed || !ps.gameObject.activeInHierarchy) continue;
-				Transform root = ps.transform.root;
 				RaycastHit hit;
-				if (Cast(new Ray(ps.transform.position, ps.transform.forward), out hit, 1000f, col => col.transform.root != root))
+				if (Cast(new Ray(ps.transform.position, ps.transform.forward), out hit, 1000f, col => !IsAncestorOrSelf(col.transform, ps.transform)))
 				{
 					hit.collider.gameObject.SendMessage("OnParticleCollision", ps.gameObject, SendMessageOptions.DontRequireReceiver);
 				}
 			}
+		}
+
+		static bool IsAncestorOrSelf(Transform candidate, Transform t)
+		{
+			for (; t != null; t = t.parent) if (t == candidate) return true;
+			return false;
 		}
 
 		static void Notify(Collider receiver, Rigidbody body, string message, object other)
