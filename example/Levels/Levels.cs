@@ -20,5 +20,6 @@ public static partial class Levels
 		EngineHost.RegisterLevel("Location", Location);
 		EngineHost.RegisterLevel("Cutscene", Cutscene);
 		EngineHost.RegisterLevel("Fire", Fire);
+		EngineHost.RegisterLevel("Surfer", Surfer);
 	}
 }
