@@ -21,5 +21,6 @@ public static partial class Levels
 		EngineHost.RegisterLevel("Cutscene", Cutscene);
 		EngineHost.RegisterLevel("Fire", Fire);
 		EngineHost.RegisterLevel("Surfer", Surfer);
+		EngineHost.RegisterLevel("PeekABoo", PeekABoo);
 	}
 }
