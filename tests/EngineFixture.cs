@@ -12,6 +12,8 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		EngineHost.Reset();
+		// A new start of the game has no panel change running (a static flag would outlive a test).
+		typeof(UIManager).GetField("isChangeingPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		EngineHost.Output = null;
 		GooglePlayDownloader.ExpansionFolder = null;
 		Random.seed = 1;

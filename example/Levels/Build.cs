@@ -34,6 +34,7 @@ public static partial class Levels
 			.Set("delay", 1f);
 
 		Cheering(root);
+		Obj("StartSound", root).Add<PlaySoundOnStart>().soundToPlay = SoundEffectID.Assemble;
 
 		root.Add<BuildSceneController>()
 			.Set("structureController", structure.GetComponent<StructureController>())

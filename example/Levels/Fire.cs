@@ -8,7 +8,12 @@ public static partial class Levels
 	static void Fire()
 	{
 		GameObject root = Obj("FireScene");
-		Obj("MainCamera", root).Cam(tag: "MainCamera");
+		GameObject camObj = Obj("MainCamera", root);
+		camObj.Cam(tag: "MainCamera");
+		camObj.Add<EnableCameraDepthInForward>();
+		GameObject viewport = Obj("HoseCamera", root);
+		viewport.Cam(true, 1);
+		viewport.Add<UIViewport>().Set("topLeft", Obj("ViewTopLeft", root, -4, 4).transform).Set("bottomRight", Obj("ViewBottomRight", root, 4, 0).transform);
 		FireController[] groups = { FireGroup(root, "Grove", 0, 3), FireGroup(root, "Orchard", 40, 2) };
 
 		GameObject heli = Obj("Helicopter");

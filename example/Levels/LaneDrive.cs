@@ -61,6 +61,9 @@ public static partial class Levels
 			GameObject goal = Obj("Goal", piece, 0, 1, 10);
 			goal.tag = "LS Goal";
 			goal.Box(1, true).size = new Vector3(12, 4, 2);
+			GameObject rocks = Obj("GoalRocks", piece, 0, 0, 14);
+			Rigidbody[] parts = { Obj("Rock", rocks, -2).Add<Rigidbody>(), Obj("Rock", rocks, 2).Add<Rigidbody>() };
+			rocks.Add<ExplodingRock>().Set("parts", parts).Set("force", 300f).Set("radius", 5f);
 		}
 		return Prefab(piece.Add<LSTrackPartController>());
 	}

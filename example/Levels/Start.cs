@@ -30,6 +30,7 @@ public static partial class Levels
 		screen.Box(2000);
 		screen.Add<StartSceneController>();
 		Button("WebsiteButton", root.transform, 540, -300).Add<OpenWebSite>().url = "http://www.example.com/parents";
+		Obj("Tones", root).Add<ShepardToneEffect>().Set("clip", Sound("Tone", 0.3f));
 	}
 
 	static void FirstRunReset()

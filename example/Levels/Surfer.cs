@@ -17,6 +17,8 @@ public static partial class Levels
 			.Set("leftEdge", Obj("LeftEdge", root, -4).transform)
 			.Set("rightEdge", Obj("RightEdge", root, 4).transform);
 		camObj.Add<LookAtController>().Set("lookAtTransform", surfer.transform);
+		GameObject shadow = Obj("SurferShadow", root);
+		shadow.Add<followYCoordinate>().Set("target", surfer.transform).Set("offset", new Vector3(0, 0.05f, 0));
 
 		GameObject coin = Obj("SurferCoin");
 		coin.Box(1, true);
