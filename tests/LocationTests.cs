@@ -10,7 +10,9 @@ public class LocationTests : GameTest
 	{
 		Start("Location", 1);
 		Vector3 flying = Camera.main.transform.position;
-		Run(6);
+		Run(2.5f);
+		Assert.DoesNotContain("level Build (additive)", EngineHost.Lines);
+		Run(3.5f);
 		Assert.NotEqual(flying, new Vector3(0, 4, -14));
 		Assert.True(Line("animation DiggerDig") < Line("level Build (additive)"));
 		Assert.False(LocationController.Instance.gameObject.activeSelf);

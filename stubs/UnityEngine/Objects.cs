@@ -155,7 +155,7 @@ namespace UnityEngine
 
 		static void Collect<T>(Transform t, bool includeInactive, List<T> found) where T : Component
 		{
-			if (!includeInactive && !t.go.activeInHierarchy && !t.go.isPrefab) return;
+			if (!includeInactive && !t.go.activeInHierarchy) return;
 			foreach (Component c in t.go.components)
 			{
 				if (c is T && !c.destroyed) found.Add((T)c);
