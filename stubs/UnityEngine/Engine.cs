@@ -123,12 +123,18 @@ namespace UnityEngine
 				building.AddRange(made);
 				return;
 			}
+			Wake(made, true);
+		}
+
+		/// <summary>Awake for the active objects' scripts, then OnEnable for the enabled ones.</summary>
+		static void Wake(List<GameObject> made, bool inScriptOrder)
+		{
 			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 			foreach (GameObject go in made)
 			{
 				if (!go.isPrefab) foreach (Component c in go.components) if (c is MonoBehaviour) scripts.Add((MonoBehaviour)c);
 			}
-			scripts.Sort(CompareOrder);
+			if (inScriptOrder) scripts.Sort(CompareOrder);
 			foreach (MonoBehaviour mb in scripts) Awaken(mb);
 			foreach (MonoBehaviour mb in scripts)
 			{
@@ -342,15 +348,10 @@ namespace UnityEngine
 		static void Propagate(Transform t, bool active)
 		{
 			if (!t.go.activeSelfFlag) return;
-			MonoBehaviour[] scripts = t.go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c).ToArray();
-			if (active)
-			{
-				foreach (MonoBehaviour mb in scripts) Awaken(mb);
-				foreach (MonoBehaviour mb in scripts) if (mb.awoken && mb.enabled && t.go.activeInHierarchy) Call(mb, "OnEnable");
-			}
+			if (active) Wake(new List<GameObject> { t.go }, false);
 			else
 			{
-				foreach (MonoBehaviour mb in scripts)
+				foreach (MonoBehaviour mb in t.go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c))
 				{
 					if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
 					StopCoroutines(mb, null);
@@ -476,13 +477,7 @@ namespace UnityEngine
 			copy.transform.localScale = source.transform.localScale;
 			copy.transform.position = place ? position : source.transform.position;
 			copy.transform.rotation = place ? rotation : source.transform.rotation;
-			if (ownBuild)
-			{
-				List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-				foreach (GameObject go in made) foreach (Component c in go.components) if (c is MonoBehaviour) scripts.Add((MonoBehaviour)c);
-				foreach (MonoBehaviour mb in scripts) Awaken(mb);
-				foreach (MonoBehaviour mb in scripts) if (mb.awoken && mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnEnable");
-			}
+			if (ownBuild) Wake(made, false);
 			return (Object)map[original];
 		}
 
