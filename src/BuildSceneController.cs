@@ -31,6 +31,8 @@ public class BuildSceneController : BaseSceneController
     [SerializeField]
     private bool receiveCoinsForBuilds = true;
 
+	private AsyncOperation dataSceneLoad;
+
 	#endregion
 
 	protected virtual void Start()
@@ -58,7 +60,7 @@ public class BuildSceneController : BaseSceneController
 	
 	protected IEnumerator LoadDataScene()
 	{
-		AsyncOperation load = Application.LoadLevelAdditiveAsync ("Data");
+		AsyncOperation load = dataSceneLoad = Application.LoadLevelAdditiveAsync ("Data");
 		
 		yield return load;
 	}
@@ -67,7 +69,8 @@ public class BuildSceneController : BaseSceneController
 	{
 		if (DataManager.Instance == null)
 		{
-			AsyncOperation AO = Application.LoadLevelAdditiveAsync("Data");
+			// A load already begun in Awake is awaited, not started again.
+			AsyncOperation AO = dataSceneLoad ?? Application.LoadLevelAdditiveAsync("Data");
 
 			// Init waits until Data and UI are fully loaded because structureController.Init uses
 			// managers from those scenes.

@@ -10,7 +10,7 @@ public class CameraInputController : Singleton<CameraInputController>
 	private LayerMask layers;
 
 	private Camera currentCamera;
-	private CameraInputTouch currentInputTouch;
+	private int currentInputTouch;
 	/// <summary>
 	/// One slot per fingerId from 0 to 19; touches with a higher fingerId are never matched.
 	/// </summary>
@@ -21,7 +21,7 @@ public class CameraInputController : Singleton<CameraInputController>
 	//====================
 	public Vector3 CurrentInputTouchPosition
 	{
-		get { return currentInputTouch.CurrentPosition; }
+		get { return inputTouches[currentInputTouch].CurrentPosition; }
 	}
 
 	//====================
@@ -53,9 +53,6 @@ public class CameraInputController : Singleton<CameraInputController>
 		// Try and find each finger in our current touches
 		for (int i = 0; i < inputTouches.Length; i++)
 		{
-			// Assign the current touch to update for this instance
-			currentInputTouch = inputTouches[i];
-
 			// Get the active finger, if it exists
 			Touch? activeFinger = null;
 			// Slot index equals fingerId, so each slot follows one finger for as long as it stays
@@ -71,6 +68,8 @@ public class CameraInputController : Singleton<CameraInputController>
 
 			if (activeFinger.HasValue)
 			{
+				// Assign the current touch to update for this instance
+				currentInputTouch = i;
 				inputTouches[i].IsDown(activeFinger.Value.position);
 			}
 			else

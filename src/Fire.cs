@@ -94,9 +94,8 @@ public class Fire : MonoBehaviour
 		if (IsOut)
 			return;
 		
-		// Time.time + 1 is always later than the last hit time, so life grows back by 10 per
-		// second every frame.
-		if (lastHitTime < Time.time + 1f)
+		// Once a second has passed since the last hit, life grows back by 10 per second.
+		if (lastHitTime + 1f < Time.time)
 		{
 			currentLife = Mathf.Clamp (currentLife + Time.deltaTime * 10, 0, life);
 		}

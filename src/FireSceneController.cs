@@ -49,7 +49,8 @@ public class FireSceneController : BaseSceneController
 			FireController newController = fires [current];
 			helicopter.SetController (newController);
 			helicopter.Reset ();
-			StartCoroutine (ui.Hide ());
+			if (ui != null)
+				StartCoroutine (ui.Hide ());
 			StartCoroutine (DoAnimate (helicopter.transform.position, newController));
 		}
 

@@ -118,7 +118,7 @@ public class LaneShifterController : BaseSceneController {
             // target instead of snapping.
             Vector3 newPos = Vector3.Lerp(vehicleToChase.transform.position, targetPosition, Time.deltaTime * 4);
 
-            vehicleToChase.transform.localPosition = newPos;
+            vehicleToChase.transform.position = newPos;
 
 			vehicleToChase.transform.LookAt(targetPosition, Vector3.up);
 		}

@@ -17,7 +17,7 @@ public abstract class LocationActionData : MonoBehaviour {
 	/// <summary>
 	/// The default load step finishes at once, and the manager awaits it before Activate.
 	/// </summary>
-	public IEnumerator CoLoad() {
+	public virtual IEnumerator CoLoad() {
 		yield break;
 	}
 }

@@ -28,7 +28,7 @@ public class LocationSlidingController : LocationActivityController {
 	public override event EventHandler OnActivityEnded;
 
     public override void Activate(){
-		// It is started by name so the loop can be stopped by name; nothing here stops it.
+		// It is started by name so the loop can be stopped by name; EndActivity stops it.
 		StartCoroutine("CoUpdateTargets");
 		timeSinceLast = 0;
 
@@ -41,6 +41,7 @@ public class LocationSlidingController : LocationActivityController {
 	}
 
 	public void EndActivity(){
+		StopCoroutine("CoUpdateTargets");
 		UIManager.ChangePanel(null);
 		OnActivityEnded();
 	}

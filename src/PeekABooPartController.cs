@@ -18,7 +18,7 @@ public class PeekABooPartController : MonoBehaviour {
 	void OnDrag() {
 		Vector3 dragPosScreen = CameraInputController.Instance.CurrentInputTouchPosition;
 
-		Vector3 defaultPos = base.transform.parent.localToWorldMatrix.MultiplyVector(defaultLocalPosition);
+		Vector3 defaultPos = base.transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
 		
 		// The depth is the camera distance to the rest position, so the drag stays on that plane.
 		dragPosScreen.z = (defaultPos - CameraInputController.Instance.transform.position).magnitude;
@@ -29,13 +29,13 @@ public class PeekABooPartController : MonoBehaviour {
 
 		float mag = moveSum.magnitude;
 
-		// Beyond 3.5 units the pull is damped. At a magnitude of 5.5 the offset becomes 3.5 + 3 *
-		// 0.15 = 3.95.
+		// Beyond 3.5 units the pull is damped. At a magnitude of 5.5 the offset becomes 3.5 + 2 *
+		// 0.15 = 3.8.
 		if (mag > 3.5f) {
-			moveSum = moveSum.normalized * (3.5f + (mag - 2.5f) * .15f);
+			moveSum = moveSum.normalized * (3.5f + (mag - 3.5f) * .15f);
 
 			if (!isPeeked) {
-				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), base.transform.parent.localToWorldMatrix.MultiplyVector(defaultLocalPosition), CameraInputController.Instance.camera, true);
+				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), base.transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition), CameraInputController.Instance.camera, true);
 				
 				isPeeked = true;
 
@@ -56,7 +56,7 @@ public class PeekABooPartController : MonoBehaviour {
 			Go.killAllTweensWithTarget(base.transform);
 		} else {
 			
-			Vector3 endPos = base.transform.parent.localToWorldMatrix.MultiplyVector(defaultLocalPosition);
+			Vector3 endPos = base.transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
 			
 			// On release the part arcs 8 units up and bounces down to its rest position.
 			GoSpline moveSpine = new GoSpline(new Vector3[] {

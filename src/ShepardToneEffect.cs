@@ -18,7 +18,7 @@ public class ShepardToneEffect : MonoBehaviour {
 	}
 	
 	void Update() {
-		// Each release of S starts another endless loop alongside any running ones.
+		// Each release of S starts the endless loop over; only one runs at a time.
 		if(Input.GetKeyUp(KeyCode.S)) {
 			Play();
 		}
@@ -26,6 +26,7 @@ public class ShepardToneEffect : MonoBehaviour {
 	
 	void Play()
 	{
+		StopAllCoroutines();
 		StartCoroutine(DoPitchChange());
 	}
 	

@@ -97,12 +97,13 @@ public class SoundEffectManager : Singleton<SoundEffectManager>
     }
 
     /// <summary>
-    /// Passing false does nothing; use the overload with no arguments for an instant stop.
+    /// Passing false stops every voice at once, as the overload with no arguments does.
     /// </summary>
     public void StopAllSoundEffects(bool fadeDown)
     {
     	if(fadeDown == false)
     	{
+    		StopAllSoundEffects();
     		return;
     	}
 

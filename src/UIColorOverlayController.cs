@@ -15,9 +15,10 @@ public class UIColorOverlayController : Singleton<UIColorOverlayController>
 		if (color == texture.color)
 			return;
 		
-		// A zero fade time sets the colour at once, with no tween.
+		// A zero fade time stops any running fade and sets the colour at once, with no tween.
 		if (fadeTime == 0)
 		{
+			Go.killAllTweensWithTarget(texture);
 			SetColor(color);
 			return;
 		}

@@ -79,7 +79,7 @@ public class UILoadPanelController : MonoBehaviour {
 				}
 			}
 			
-			yield return ao;
+			yield return null;
 		}
 		// The loading screen is removed only after the loaded scene has created its UIManager.
 		while (UIManager.Instance == null) {

@@ -86,6 +86,7 @@ public class UIPopInTweenController : MonoBehaviour
 	
 	void Awake()
 	{
+        isOnScreen = !startOut;
         Init();
 	}
 	

@@ -36,8 +36,12 @@ public class UIStructurePartsPanelController : MonoBehaviour
 
     public void CleanUp()
     {
+        // Stops CoInit, so no more buttons are spawned into the array.
+        StopAllCoroutines();
         for(int i = 0; i < structureParts.Length; i++)
         {
+            if(structureParts[i] == null)
+                continue;
             structureParts[i].OnStructurePartPress -= OnStructurePartPress;
             structureParts[i].OnStructurePartRelease -= OnStructurePartRelease;
             Destroy(structureParts[i].gameObject);
@@ -65,7 +69,7 @@ public class UIStructurePartsPanelController : MonoBehaviour
             structureParts[i].OnStructurePartPress += OnStructurePartPress;
             structureParts[i].OnStructurePartRelease += OnStructurePartRelease;
             // Buttons appear one by one, 0.2 s apart. CleanUp during this time sees a partly
-            // filled array.
+            // filled array and stops the rest.
             yield return new WaitForSeconds (0.2f);
 		}
 	}

@@ -126,7 +126,7 @@ public class VehicleSelectorController : BuildSceneController
 		
 		// The take-away point starts at the camera's resting world position, then moves to the
 		// clicked vehicle's x, 8.1 down and 10 forward.
-		Vector3 positionTakeAway = transform.localToWorldMatrix * defaultLocalPosition;
+		Vector3 positionTakeAway = transform.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
 		positionTakeAway.x = vehicleTransform.position.x;
 		positionTakeAway.y -= 8.1f;
 		positionTakeAway.z += 10f;

@@ -76,4 +76,26 @@ public class BuildTests : GameTest
 
 		Assert.Equal(showTutorial, GameObject.Find("TutorialHand") != null);
 	}
+
+	[Fact]
+	public void ABuildLoadedWithoutTheDataSceneLoadsItOnce()
+	{
+		Application.LoadLevel("Build");
+		Run(1);
+
+		Assert.Single(EngineHost.Lines.FindAll(l => l == "level Data (additive)"));
+	}
+
+	[Fact]
+	public void CleaningUpThePartButtonsWhileTheyAreStillAppearingRemovesThemAll()
+	{
+		EngineHost.StartLevel("Build");
+		for (int i = 0; i < 600 && Host.Find("PartButton") == null; i++) EngineHost.Frame();
+
+		UIStructurePartsPanelController.Instance.CleanUp();
+		Run(1);
+
+		Assert.Null(Host.Find("PartButton"));
+		Assert.Empty(EngineHost.Errors);
+	}
 }

@@ -74,4 +74,21 @@ public class FireTests : GameTest
 		Assert.Equal(40f, Camera.main.transform.position.x, 1);
 		Assert.DoesNotContain(Trees("Grove"), tree => tree.IsOut);
 	}
+
+	[Fact]
+	public void AFireRegrowsOnlyOnceASecondHasPassedSinceItsLastHit()
+	{
+		Start("Fire", 3);
+		Fire[] trees = Trees("Grove");
+
+		trees[0].SendMessage("OnParticleCollision", Hose.gameObject, SendMessageOptions.RequireReceiver);
+		Run(0.5f);
+		trees[0].SendMessage("OnParticleCollision", Hose.gameObject, SendMessageOptions.RequireReceiver);
+		Assert.True(trees[0].IsOut);
+
+		trees[1].SendMessage("OnParticleCollision", Hose.gameObject, SendMessageOptions.RequireReceiver);
+		Run(2);
+		trees[1].SendMessage("OnParticleCollision", Hose.gameObject, SendMessageOptions.RequireReceiver);
+		Assert.False(trees[1].IsOut);
+	}
 }

@@ -12,7 +12,6 @@ public class PeekABooTests : GameTest
 		Start("PeekABoo", 2);
 
 		Host.Drag("Cover1", "Cloud1", 0.5f);
-		Host.Drag("Cover1", "Cloud1", 0.5f);
 		Run(1);
 		Assert.True(Cover(1).IsPeeked);
 		int paid = Coins;
@@ -35,19 +34,24 @@ public class PeekABooTests : GameTest
 	}
 
 	[Fact]
-	public void AShortPullCountsNothingAndTheCoverBouncesBack()
+	public void AShortPullFollowsTheFingerCountsNothingAndTheCoverBouncesBackUnderItsMovedParent()
 	{
 		Start("PeekABoo", 2);
+		GameObject.Find("PeekABoo").transform.position = new Vector3(1, 0.5f, 0);
 		Vector3 rest = Cover(1).transform.position;
 		GameObject near = new GameObject("Near");
 		near.transform.position = rest + new Vector3(0, 2, 0);
 
-		Host.Drag("Cover1", "Near", 0.5f);
-		Assert.True(Cover(1).transform.position.y > rest.y + 1);
+		EngineHost.SetTouches(new Touch { fingerId = 0, position = Host.ScreenPoint(Cover(1).gameObject) });
+		Run(0.1f);
+		EngineHost.SetTouches(new Touch { fingerId = 0, position = Host.ScreenPoint(near) });
+		EngineHost.Frame();
+		Assert.Equal(rest.y + 2, Cover(1).transform.position.y, 1);
+		EngineHost.SetTouches();
 		Run(1);
 
 		Assert.False(Cover(1).IsPeeked);
-		Assert.Equal(rest.y, Cover(1).transform.position.y, 2);
+		Assert.Equal(rest, Cover(1).transform.position);
 		Assert.Equal(0, Coins);
 	}
 

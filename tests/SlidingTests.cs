@@ -42,6 +42,12 @@ public class SlidingTests : GameTest
 		Assert.Contains("animation FlagWave", EngineHost.Lines);
 		Run(2);
 		Assert.True(Coins >= coins + 5 + 5 + 20);
+
+		// The ended activity no longer drives its targets.
+		float gate = GameObject.Find("Gate").transform.localPosition.y;
+		UISlidingActivityPanelController.Instance.Slider.value = 0.5f;
+		Run(1);
+		Assert.Equal(gate, GameObject.Find("Gate").transform.localPosition.y);
 	}
 
 	[Fact]

@@ -24,7 +24,7 @@ public class SoundTests : GameTest
 	}
 
 	[Fact]
-	public void StoppingSparesUnstoppableVoicesStopAllFalseDoesNothingAndAFadeOnlyLowersTheVolume()
+	public void StoppingSparesUnstoppableVoicesStopAllFalseStopsAtOnceAndAFadeOnlyLowersTheVolume()
 	{
 		Start("Main", 2);
 		SoundEffectController kept = Sounds.PlaySoundEffect(SoundEffectID.LSMotorLoop, true);
@@ -35,8 +35,10 @@ public class SoundTests : GameTest
 
 		SoundEffectController loop = Sounds.PlaySoundEffect(SoundEffectID.WreckingBallIdle);
 		Sounds.StopAllSoundEffects(false);
-		Assert.True(loop.IsPlaying);
+		Assert.False(loop.IsPlaying);
+		Assert.True(kept.IsPlaying);
 
+		loop = Sounds.PlaySoundEffect(SoundEffectID.WreckingBallIdle);
 		Sounds.StopAllSoundEffects(true);
 		Run(0.5f);
 		Assert.True(loop.IsPlaying);

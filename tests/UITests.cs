@@ -73,4 +73,35 @@ public class UITests : GameTest
 		Assert.Equal(new Rect(0, 0, 1, 1), texture.uvRect);
 		Assert.True(mapButton.enabled);
 	}
+
+	[Fact]
+	public void ASliderPlacedOnScreenIsForceHiddenWithItsPanel()
+	{
+		Start("Main", 2);
+		UISlidingActivityPanelController panel = UI.Get<UISlidingActivityPanelController>();
+		panel.gameObject.SetActive(true);
+		GameObject onScreen = new GameObject("OnScreenSlider");
+		onScreen.AddComponent<UIPopInTweenController>();
+		panel.Set("slider", onScreen.AddComponent<UISlider>());
+
+		panel.ForceHide();
+		Run(1);
+
+		Assert.False(panel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AnInstantColourStopsAFadeStillRunning()
+	{
+		Start("Main", 2);
+		UITexture texture = GameObject.Find("ColorTexture").GetComponent<UITexture>();
+
+		UIColorOverlayController.Instance.Fade(Color.black, 1);
+		Run(0.3f);
+		UIColorOverlayController.Instance.Fade(Color.clear, 0);
+		Run(1);
+
+		Assert.Equal(Color.clear, texture.color);
+		Assert.False(texture.enabled);
+	}
 }

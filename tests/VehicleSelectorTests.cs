@@ -75,4 +75,20 @@ public class VehicleSelectorTests : GameTest
 		Run(1);
 		Assert.Equal(firstRun, pointer.enabled);
 	}
+
+	[Fact]
+	public void SelectingAVehicleMovesTheCameraToItFromTheSelectorsOwnPlace()
+	{
+		Start("VehicleSelector", 3);
+		Transform root = GameObject.Find("VehicleSelector").transform;
+		root.position = new Vector3(0, 5, 3);
+		float restY = Camera.main.transform.position.y;
+		float restZ = Camera.main.transform.position.z;
+
+		Host.Tap("TruckOption");
+		Run(1);
+
+		Assert.Equal(restY - 8.1f, Camera.main.transform.position.y, 2);
+		Assert.Equal(restZ + 10f, Camera.main.transform.position.z, 2);
+	}
 }
