@@ -93,8 +93,7 @@ public class SurferTrackController : MonoBehaviour {
 			obj.transform.position = GetCoinPosition(lane, distance);
 			obj.SetActive(true);
 			
-			var coin = obj.GetComponent<SurferCoinController>();
-			coin.Set(this);
+			obj.GetComponent<SurferCoinController>().Set(this);
 			
 			coinsLeft--;
 			coinGroupsLeft++;
@@ -111,7 +110,7 @@ public class SurferTrackController : MonoBehaviour {
 		// The lane index is turned into a 0 to 1.25 offset along a sine curve; with 3 lanes, lane
 		// 1 gives sin(pi/6) * 1.25 = 0.625.
 		float relativeLane = 1f * lane / numberOfLanes;
-		relativeLane = Mathf.Sin(1.5707964f * relativeLane) * 1.25f;
+		relativeLane = Mathf.Sin(Mathf.PI * 0.5f * relativeLane) * 1.25f;
 		return controller.GetPosition(relativeLane)
 			+ new Vector3(0f, height, distance);
 	}
