@@ -60,9 +60,9 @@ public class BuildSceneController : BaseSceneController
 	
 	protected IEnumerator LoadDataScene()
 	{
-		AsyncOperation load = dataSceneLoad = Application.LoadLevelAdditiveAsync ("Data");
+		dataSceneLoad = Application.LoadLevelAdditiveAsync ("Data");
 		
-		yield return load;
+		yield return dataSceneLoad;
 	}
 	
 	protected virtual IEnumerator CoInit()

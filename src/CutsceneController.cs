@@ -190,8 +190,7 @@ public class CutsceneController : BaseSceneController
 	// we do it here before playing the state
 	private IEnumerator LoadDataScene()
 	{
-		AsyncOperation load = Application.LoadLevelAdditiveAsync("Data");
-		yield return load;
+		yield return Application.LoadLevelAdditiveAsync("Data");
 	}
 
 	private void FindAndPlaySceneMusic(int number)
@@ -202,8 +201,7 @@ public class CutsceneController : BaseSceneController
 			GameObject mus1 = GameObject.Find("Music1");
 			if (mus1 == null)
 				return;
-			MusicDelayController mdc1=mus1.GetComponent<MusicDelayController>();
-			mdc1.Play();
+			mus1.GetComponent<MusicDelayController>().Play();
 			break;
 		case 2:
 			// its ok for there to not be a second track
@@ -211,8 +209,7 @@ public class CutsceneController : BaseSceneController
 			if (mus2 == null)
 				return;
 
-			MusicDelayController mdc2=mus2.GetComponent<MusicDelayController>();
-			mdc2.Play();
+			mus2.GetComponent<MusicDelayController>().Play();
 			break;
 		}
 	}
@@ -263,13 +260,11 @@ public class CutsceneController : BaseSceneController
 		slider.collider.enabled = false;
 		if (sliderSounds)
 			sliderFX.SlideDownFX();
-		float tmp = slider.value;
+		float startValue = slider.value;
 		float wait = 0.8f;
-		GoTweenConfig gtc= new GoTweenConfig().floatProp("sliderValue",tmp+0.05f,false).setEaseType(GoEaseType.ElasticOut);
-		GoTweenConfig gtc1= new GoTweenConfig().floatProp("sliderValue",tmp+0.1f,false).setEaseType(GoEaseType.ElasticOut);
-		Go.to(slider,0.5f*wait,gtc);
+		Go.to(slider,0.5f*wait,new GoTweenConfig().floatProp("sliderValue",startValue+0.05f,false).setEaseType(GoEaseType.ElasticOut));
 		yield return new WaitForSeconds(0.5f*wait);
-		Go.to(slider,0.5f*wait,gtc1);
+		Go.to(slider,0.5f*wait,new GoTweenConfig().floatProp("sliderValue",startValue+0.1f,false).setEaseType(GoEaseType.ElasticOut));
 		yield return new WaitForSeconds(0.5f*wait);
 		if (useCompleteInteractiveClip)
 		{

@@ -13,8 +13,7 @@ public class DropShadowController : MonoBehaviour {
 	{
 
 		transform.position = new Vector3(target.position.x,height,target.position.z);
-		Quaternion rotation = Quaternion.Euler(0,target.rotation.eulerAngles.y,0);
-		transform.localRotation = rotation;
+		transform.localRotation = Quaternion.Euler(0,target.rotation.eulerAngles.y,0);
 
 
 	}

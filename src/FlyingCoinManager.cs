@@ -30,7 +30,7 @@ public class FlyingCoinManager : Singleton<FlyingCoinManager> {
 			//Find the max pct the tally will add
 			float delay = i * 0.1f;
 			FlyingCoinController flyingCoin = Singleton<PoolManager>.Instance.GetPoolable<FlyingCoinController>();
-			flyingCoin.Init(startingTransform, endPosCoinCamera, delay, currentCamera, 1, (float)amount/(float)(i), playSoundOnHit);
+			flyingCoin.Init(startingTransform, endPosCoinCamera, delay, currentCamera, 1, (float)amount/i, playSoundOnHit);
 		}
 	}
 	
@@ -40,7 +40,7 @@ public class FlyingCoinManager : Singleton<FlyingCoinManager> {
 			//Find the max pct the tally will add
 			float delay = i * 0.1f;
 			FlyingCoinController flyingCoin = Singleton<PoolManager>.Instance.GetPoolable<FlyingCoinController>();
-			flyingCoin.Init(startingPoint, endPosCoinCamera, delay, currentCamera, 1, (float)amount/(float)(i), playSoundOnHit);
+			flyingCoin.Init(startingPoint, endPosCoinCamera, delay, currentCamera, 1, (float)amount/i, playSoundOnHit);
 		}
 	}
 	
@@ -55,7 +55,7 @@ public class FlyingCoinManager : Singleton<FlyingCoinManager> {
 			float delay = (duration/amount) * i;
 			FlyingCoinController flyingCoin = Singleton<PoolManager>.Instance.GetPoolable<FlyingCoinController>();
 			Vector3 startingPos = startingPoint + Random.insideUnitSphere * radius;
-			flyingCoin.Init(startingPos, endPosCoinCamera, delay, currentCamera, 1, (float)amount/(float)(i), playSoundOnHit);
+			flyingCoin.Init(startingPos, endPosCoinCamera, delay, currentCamera, 1, (float)amount/i, playSoundOnHit);
 		}
 	}
 

@@ -116,9 +116,7 @@ public class LaneShifterController : BaseSceneController {
 
             // Each frame the vehicle covers Time.deltaTime * 4 of the gap, so it eases toward the
             // target instead of snapping.
-            Vector3 newPos = Vector3.Lerp(vehicleToChase.transform.position, targetPosition, Time.deltaTime * 4);
-
-            vehicleToChase.transform.position = newPos;
+            vehicleToChase.transform.position = Vector3.Lerp(vehicleToChase.transform.position, targetPosition, Time.deltaTime * 4);
 
 			vehicleToChase.transform.LookAt(targetPosition, Vector3.up);
 		}

@@ -12,8 +12,7 @@ public class PeekABooPrincessController : MonoBehaviour {
 	/// Scales the target up to full size over 0.1 seconds.
 	/// </summary>
 	public void Appear() {
-		GoTweenConfig gtc = new GoTweenConfig().scale(Vector3.one).setEaseType(GoEaseType.ExpoOut);
-		Go.to(target.transform, 0.1f, gtc);
+		Go.to(target, 0.1f, new GoTweenConfig().scale(Vector3.one).setEaseType(GoEaseType.ExpoOut));
 
 	}
 

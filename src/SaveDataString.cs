@@ -180,9 +180,7 @@ public class SaveDataString
 	/// </summary>
 	public void Save ()
 	{
-		string saveString = CreateFormattedSaveString ();
-		
-		PlayerPrefs.SetString (savestringkey, saveString);
+		PlayerPrefs.SetString (savestringkey, CreateFormattedSaveString ());
 	}
 	
 	private void Load ()

@@ -34,8 +34,7 @@ public class ShepardToneEffect : MonoBehaviour {
 	float GetPitchLevel(int initialSemitone, int semitones){
 		// log in base {1.05946} of integer 2 = 12, i.e. a native octave
 		// (no alteration of initialSemitone)
-		float level = Mathf.Pow(1.05946f,semitones+initialSemitone);
-		return level;
+		return Mathf.Pow(1.05946f,semitones+initialSemitone);
 	}
 	
 	IEnumerator DoPitchChange()

@@ -136,9 +136,7 @@ public class SoundEffectManager : Singleton<SoundEffectManager>
 	    var go = new GameObject("SoundFX Audio Source " + id);
 	    go.transform.parent = transform;
 
-        var soundEffectController = go.AddComponent<SoundEffectController>();
-
-        return soundEffectController;
+        return go.AddComponent<SoundEffectController>();
     }
 
     private SoundEffectController GetNextSoundEffectController()

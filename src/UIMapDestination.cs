@@ -119,8 +119,7 @@ public class UIMapDestination : MonoBehaviour {
 		}
 		
 		for (int i = 0; i < roads.Length; i++) {
-			var road = roads[i];
-			road.SetEnabled(enableRoad, enableButton || !_isButtonAlwaysHidden);
+			roads[i].SetEnabled(enableRoad, enableButton || !_isButtonAlwaysHidden);
 		}
 	}
 	

@@ -44,8 +44,7 @@ public class UIOverlayManager : Singleton<UIOverlayManager>
     IEnumerator CoFadeBackground(Color fadeColor)
     {
         background.enabled = true;
-        GoTweenConfig fadeTween = new GoTweenConfig().colorProp("color", fadeColor);
-        Go.to(background, fadeSeconds, fadeTween);
+        Go.to(background, fadeSeconds, new GoTweenConfig().colorProp("color", fadeColor));
         yield return new WaitForSeconds(fadeSeconds);
         if(fadeColor.a == 0)
             background.enabled = false;

@@ -61,8 +61,7 @@ public class UIVehicleSelectorTutorialController : UIPanelController
         // Get the target's screen space position.
         Vector3 positionOnScreen = targetCamera.WorldToScreenPoint ((target.position + targetOffset));
         // Convert the screen space position position into the UI's world space and update the UI's position.
-        Vector3 mouseOnWorld = uiCamera.ScreenToWorldPoint (positionOnScreen);
-        sprite.transform.position = mouseOnWorld;
+        sprite.transform.position = uiCamera.ScreenToWorldPoint (positionOnScreen);
 
         // We don't want the UI to move on the z axis so ensure we reset the position on this axis.
         Vector3 finalPosition = sprite.transform.localPosition;

@@ -217,14 +217,12 @@ public class VehicleSelectorController : BuildSceneController
 		// Hack
 		if (DataManager.Instance == null)
 		{
-			AsyncOperation ao = Application.LoadLevelAdditiveAsync("Data");
-			yield return ao;
+			yield return Application.LoadLevelAdditiveAsync("Data");
 		}
 
 		if (UIManager.Instance == null)
 		{
-			AsyncOperation ao = Application.LoadLevelAdditiveAsync("UI");
-			yield return ao;
+			yield return Application.LoadLevelAdditiveAsync("UI");
 
 			Singleton<UIScreenWipeController>.Instance.Open();
 		}
@@ -252,13 +250,11 @@ public class VehicleSelectorController : BuildSceneController
 
 	private IEnumerator CoUnlock()
 	{
-		UIMapPanelController mpc = UIManager.Instance.Get<UIMapPanelController>() as UIMapPanelController;
+		UIMapPanelController mpc = UIManager.Instance.Get<UIMapPanelController>();
 		mpc.EnableMapButton(false);
 		
-		int price = selectedVehicleData.Price;
-
 		// Waits until every flying coin has landed before moving on.
-		Singleton<FlyingCoinManager>.Instance.Spend(price, selectedVehicleTransform, Camera.main);
+		Singleton<FlyingCoinManager>.Instance.Spend(selectedVehicleData.Price, selectedVehicleTransform, Camera.main);
 		
 		while (!Singleton<FlyingCoinManager>.Instance.IsDone) yield return null;
 
@@ -347,7 +343,7 @@ public class VehicleSelectorController : BuildSceneController
 
 		// The shadow fades from transparent back to its own colour; the alpha is cleared only
 		// after the tween captures the target.
-		Go.to(material, 0.5f, new GoTweenConfig().materialColor(new Color(color.r, color.g, color.b, color.a), "_Color"));
+		Go.to(material, 0.5f, new GoTweenConfig().materialColor(color, "_Color"));
 		material.color = new Color(color.r, color.g, color.b, 0);
 
 		shadowObj.SetActive(true);
