@@ -14,14 +14,14 @@ public class CInput : MonoBehaviour
 
     #region Properties
 
-    private static int frameCount = -1;
+    private static int clickFrame = -1;
     
     public static bool AllowInput
     {
         get
         {
 	        // Input is allowed when capture is off, or in the same frame as a captured click.
-	        return (inputButton != null && inputButton.collider.enabled == false) ||  frameCount == Time.frameCount;
+	        return (inputButton != null && inputButton.collider.enabled == false) ||  clickFrame == Time.frameCount;
         }
     }
 
@@ -45,7 +45,7 @@ public class CInput : MonoBehaviour
 
     private void OnClick()
     {
-        frameCount = Time.frameCount;
+        clickFrame = Time.frameCount;
     }
 
     #endregion

@@ -67,11 +67,11 @@ public class CameraController : MonoBehaviour
 
 		GoSpline spline = new GoSpline(points, false);
 		spline.buildPath();
-		GoTweenConfig projectionTween = new GoTweenConfig();
+		GoTweenConfig pathConfig = new GoTweenConfig();
 		// The camera keeps facing LookAtTarget along the whole path.
-		projectionTween.positionPath(spline, false, GoLookAtType.TargetTransform, cameraActionData.LookAtTarget);
-		projectionTween.setEaseType(GoEaseType.SineInOut);
-		Go.to(transform, cameraActionData.TraverseTime, projectionTween);
+		pathConfig.positionPath(spline, false, GoLookAtType.TargetTransform, cameraActionData.LookAtTarget);
+		pathConfig.setEaseType(GoEaseType.SineInOut);
+		Go.to(transform, cameraActionData.TraverseTime, pathConfig);
 	}
 
 	/// <summary>

@@ -70,13 +70,13 @@ public class CameraInputController : Singleton<CameraInputController>
 			{
 				// Assign the current touch to update for this instance
 				currentInputTouch = i;
-				inputTouches[i].IsDown(activeFinger.Value.position);
+				inputTouches[i].Press(activeFinger.Value.position);
 			}
 			else
 			{
-				// Runs for every slot without a finger; IsUp returns at once unless that slot was
+				// Runs for every slot without a finger; Release returns at once unless that slot was
 				// pressed.
-				inputTouches[i].IsUp();
+				inputTouches[i].Release();
 			}
 		}
 	}

@@ -35,7 +35,7 @@ public struct CameraInputTouch
 		layer = layerMask.value;
 	}
 
-	public void IsDown(Vector3 position)
+	public void Press(Vector3 position)
 	{
 		// Check for previous press
 		currentPosition = position;
@@ -56,7 +56,7 @@ public struct CameraInputTouch
 		startPosition = position;
 		
 		// Get pressed GameObject
-		pressedTransform = GetPressedGameObject();
+		pressedTransform = GetPressedTransform();
 
 		// Log start time
 		startTime = Time.realtimeSinceStartup;
@@ -68,7 +68,7 @@ public struct CameraInputTouch
 		}
 	}
 
-	public void IsUp()
+	public void Release()
 	{
 		// No previous touch, don't bother...
 		if ( !isPressed )
@@ -80,7 +80,7 @@ public struct CameraInputTouch
 		if (pressedTransform != null)
 		{
 			// If it is a quick touch, trigger an OnClick event
-			if ((startTime >= Time.realtimeSinceStartup - 0.35f) && (Vector3.Distance(startPosition, currentPosition) < 50) && GetPressedGameObject() == pressedTransform)
+			if ((startTime >= Time.realtimeSinceStartup - 0.35f) && (Vector3.Distance(startPosition, currentPosition) < 50) && GetPressedTransform() == pressedTransform)
 			{
 				pressedTransform.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);		
 			}
@@ -93,7 +93,7 @@ public struct CameraInputTouch
 	//====================
 	// PRIVATE METHODS
 	//====================
-	private Transform GetPressedGameObject()
+	private Transform GetPressedTransform()
 	{
 		RaycastHit hit;
 		// Ray reaches 1000 units and only hits layers in the mask given to Init.

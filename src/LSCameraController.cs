@@ -10,7 +10,7 @@ public class LSCameraController: Singleton<LSCameraController> {
 	[SerializeField]
 	private Camera drivingCamera;
 	private bool isActive;
-	private float lerpTime;
+	private float followSpeed;
 	private Vector3 lookAtOffset = new Vector3(0, 0, 9);
 
 	public Camera DrivingCamera{
@@ -34,17 +34,17 @@ public class LSCameraController: Singleton<LSCameraController> {
 		// Halving x keeps the camera partly centred, so lane changes read as the car moving on
 		// screen.
 		toPosition.x *= 0.5f;
-		rigidbody.MovePosition(Vector3.Lerp(rigidbody.position, toPosition, Time.deltaTime * lerpTime));
+		rigidbody.MovePosition(Vector3.Lerp(rigidbody.position, toPosition, Time.deltaTime * followSpeed));
 
 		Vector3 lookAtPos = Singleton<LSVehicleController>.Instance.transform.position + lookAtOffset;
 		// The look target keeps the camera's own x, so the view points straight ahead rather than
 		// turning with each lane change.
 		lookAtPos.x = transform.position.x + lookAtOffset.x;
-		rigidbody.MoveRotation(Quaternion.Lerp(rigidbody.rotation, Quaternion.LookRotation(lookAtPos - transform.position, Vector3.up), Time.deltaTime * lerpTime * 0.8f));
+		rigidbody.MoveRotation(Quaternion.Lerp(rigidbody.rotation, Quaternion.LookRotation(lookAtPos - transform.position, Vector3.up), Time.deltaTime * followSpeed * 0.8f));
 
 		// Follow speed grows by 1 per second up to a cap of 5, so the catch-up eases in over about
 		// 5 s.
-		lerpTime += 1.0f  * Time.deltaTime;
-		lerpTime = Mathf.Clamp(lerpTime, 0, 5.0f);
+		followSpeed += 1.0f  * Time.deltaTime;
+		followSpeed = Mathf.Clamp(followSpeed, 0, 5.0f);
 	}
 }

@@ -55,8 +55,8 @@ public class LSObjectSpawnerController : MonoBehaviour {
 		int index = 50;
 		while(index < path.Length){
 			//create a row of coins along the path
-			int nextStartIndex = Mathf.FloorToInt(Random.Range(minMaxCoinPerRow.x, minMaxCoinPerRow.y) * coinDist);
-			Vector3[] pathSegment = GetPathSegment(index, index + nextStartIndex);
+			int rowLength = Mathf.FloorToInt(Random.Range(minMaxCoinPerRow.x, minMaxCoinPerRow.y) * coinDist);
+			Vector3[] pathSegment = GetPathSegment(index, index + rowLength);
 			// A segment needs at least 2 points to build a spline, so a row that is too short near
 			// the end stops placement.
 			if(pathSegment.Length <= 1){
@@ -79,7 +79,7 @@ public class LSObjectSpawnerController : MonoBehaviour {
 			}
 
 			//go for the next row
-			index += nextStartIndex;
+			index += rowLength;
 
 			//Leave a gap before the next row
 			index += Random.Range((int)minMaxDistBtwRows.x, (int)minMaxDistBtwRows.y);

@@ -37,17 +37,17 @@ public class LSVehicleController : Singleton<LSVehicleController> {
 		CreateTweens();
 	}
 
-	public void ChangeLane(int changeInt){
-		if(changeInt < 0){
+	public void ChangeLane(int laneChange){
+		if(laneChange < 0){
 			// The lane index may go out of range here, and FixedUpdate clamps it back.
-			laneIndex += changeInt;
+			laneIndex += laneChange;
 			// The opposite lean is paused first so the two rotation tweens don't fight.
 			tweenDriveRight.pause();
 			tweenDriveLeft.goToAndPlay(0);
 			Singleton<SoundEffectManager>.Instance.PlaySoundEffect(SoundEffectID.LSTurnLeft, false);
 		}
-		if(changeInt > 0){
-			laneIndex += changeInt;
+		if(laneChange > 0){
+			laneIndex += laneChange;
 			tweenDriveLeft.pause();
 			tweenDriveRight.goToAndPlay(0);
 			Singleton<SoundEffectManager>.Instance.PlaySoundEffect(SoundEffectID.LSTurnRight, false);

@@ -40,7 +40,7 @@ public class LaneShifterController : BaseSceneController {
 	float previousPos, currentPos, delta;
 
 	[SerializeField] int chaseIndex;
-	Vector3 desiredX;
+	Vector3 chasePoint;
 
 
     /* engine methods */
@@ -84,7 +84,7 @@ public class LaneShifterController : BaseSceneController {
 			remainingLength -= delta;
 
 			Vector3 targetPosition = Vector3.zero;
-			float ctm = 0;
+			float targetZ = 0;
 
 			if (willCatch) {
                 // With willCatch the lead shrinks by catchFactor per second. At 35 and 0.5 it
@@ -92,23 +92,23 @@ public class LaneShifterController : BaseSceneController {
                 // player.
                 catchUp -= catchFactor * Time.deltaTime;
 
-                ctm = (LSVehicleController.Instance.transform.localPosition.z) + catchUp;
+                targetZ = (LSVehicleController.Instance.transform.localPosition.z) + catchUp;
             } else {
                 // Without willCatch the target stays a fixed 70 units ahead, measured from world z
                 // rather than local z.
-                ctm = LSVehicleController.Instance.transform.position.z + 70;
+                targetZ = LSVehicleController.Instance.transform.position.z + 70;
             }
 			
 			targetPosition = vehicleToChase.transform.position;
 
-            targetPosition.z = ctm;
+            targetPosition.z = targetZ;
 
-			targetPosition.x = desiredX.x;
+			targetPosition.x = chasePoint.x;
 
 
             // Once the chase vehicle passes the current path point's z, it advances to the next
             // point.
-            if (vehicleToChase.transform.position.z > desiredX.z) {
+            if (vehicleToChase.transform.position.z > chasePoint.z) {
 
                 UpdateChaseXPosition();
 
@@ -145,24 +145,24 @@ public class LaneShifterController : BaseSceneController {
 	public void UpdateChaseXPosition(){
 
 		chaseIndex ++;
-		// Past the end of the path, desiredX keeps the last point.
+		// Past the end of the path, chasePoint keeps the last point.
 		if (chaseIndex < LSTrackPartManager.Instance.path.Length) {
-			desiredX = LSTrackPartManager.Instance.path[chaseIndex];
+			chasePoint = LSTrackPartManager.Instance.path[chaseIndex];
 		}
 
 	}
 
 	void Init() {
 		
-		LSVehicleController track;
+		LSVehicleController vehicle;
 
 		if(LSVehicleDataManager.Instance.GetSelectedVehicle() == null){
-			track = (LSVehicleController)Instantiate(LSVehicleDataManager.Instance.Vehicles[0].LSVehiclePrefab, Vector3.zero, Quaternion.identity);
+			vehicle = (LSVehicleController)Instantiate(LSVehicleDataManager.Instance.Vehicles[0].LSVehiclePrefab, Vector3.zero, Quaternion.identity);
 		}else{
-			track = (LSVehicleController)Instantiate(LSVehicleDataManager.Instance.GetSelectedVehicle().LSVehiclePrefab, Vector3.zero, Quaternion.identity);
+			vehicle = (LSVehicleController)Instantiate(LSVehicleDataManager.Instance.GetSelectedVehicle().LSVehiclePrefab, Vector3.zero, Quaternion.identity);
 		}
 
-		track.transform.parent = transform;
+		vehicle.transform.parent = transform;
 
 		LSVehicleController.Instance.Init();
 		LSCameraController.Instance.Init();
@@ -170,7 +170,7 @@ public class LaneShifterController : BaseSceneController {
 
 
 		// chaseIndex comes from the inspector and must be a valid index into path.
-		desiredX = LSTrackPartManager.Instance.path[chaseIndex];
+		chasePoint = LSTrackPartManager.Instance.path[chaseIndex];
 
 		// track
 		trackLength = LSTrackPartManager.Instance.TrackLength;
