@@ -70,11 +70,11 @@ public class BuildSceneController : BaseSceneController
 		if (DataManager.Instance == null)
 		{
 			// A load already begun in Awake is awaited, not started again.
-			AsyncOperation AO = dataSceneLoad ?? Application.LoadLevelAdditiveAsync("Data");
+			AsyncOperation dataLoad = dataSceneLoad ?? Application.LoadLevelAdditiveAsync("Data");
 
 			// Init waits until Data and UI are fully loaded because structureController.Init uses
 			// managers from those scenes.
-			while (!AO.isDone)
+			while (!dataLoad.isDone)
 			{
 				yield return null;
 			}
@@ -82,9 +82,9 @@ public class BuildSceneController : BaseSceneController
         
         if (UIManager.Instance == null)
         {
-        	AsyncOperation AO = Application.LoadLevelAdditiveAsync("UI");
+        	AsyncOperation uiLoad = Application.LoadLevelAdditiveAsync("UI");
 			
-			while (!AO.isDone)
+			while (!uiLoad.isDone)
 			{
 				yield return null;
 			}
@@ -114,10 +114,10 @@ public class BuildSceneController : BaseSceneController
 	public		virtual		void		Exit()
 	{
         isDone = true;
-        if (OnBuildSceneController != null) OnBuildSceneController();
+        if (OnExit != null) OnExit();
 	}
 
-	public	event BuildSceneController.EventHandler OnBuildSceneController;
+	public	event BuildSceneController.EventHandler OnExit;
 
 	public static BuildSceneController Instance
 	{

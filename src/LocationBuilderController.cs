@@ -22,15 +22,15 @@ public class LocationBuilderController : LocationActivityController {
 		// The location is hidden only once the Build scene has loaded, so nothing shows as blank
 		// while loading.
 		LocationController.Instance.gameObject.SetActive(false);
-		BuildSceneController.Instance.OnBuildSceneController += OnBuildSceneController;
+		BuildSceneController.Instance.OnExit += OnBuildSceneExit;
 
 	}
 
-	void OnBuildSceneController(){
+	void OnBuildSceneExit(){
 
 		LocationController.Instance.gameObject.SetActive(true);
 		// Unsubscribing stops a later Build session from ending this activity again.
-		BuildSceneController.Instance.OnBuildSceneController -= OnBuildSceneController;
+		BuildSceneController.Instance.OnExit -= OnBuildSceneExit;
 		OnActivityEnded();
 	}
 

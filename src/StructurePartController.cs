@@ -94,7 +94,7 @@ public class StructurePartController : MonoBehaviour
 
         for (int i = 0; i < renderers.Length; i++)
         {
-            renderers[i].enabled = hide ? false : true;
+            renderers[i].enabled = !hide;
         }
     }
 
@@ -155,11 +155,11 @@ public class StructurePartController : MonoBehaviour
 
 	public void Bounce()
 	{
-		Vector3 defatulScale = transform.localScale;
+		Vector3 defaultScale = transform.localScale;
 
 		transform.localScale *= 1.4f;
 
-		Go.to(transform, 1f, new GoTweenConfig().scale(defatulScale).setEaseType(GoEaseType.ExpoOut)).setOnCompleteHandler(s =>
+		Go.to(transform, 1f, new GoTweenConfig().scale(defaultScale).setEaseType(GoEaseType.ExpoOut)).setOnCompleteHandler(s =>
 		{
 			SetScaleControl(true);
 		});
@@ -182,9 +182,9 @@ public class StructurePartController : MonoBehaviour
         {
             transform.localScale = defaultLocalScale * uiScale;
 
-            Vector3 touchPosition = BuildSceneController.Instance.uiCamera.WorldToScreenPoint(uiStructurePartController.transform.position);
+            Vector3 slotScreenPosition = BuildSceneController.Instance.uiCamera.WorldToScreenPoint(uiStructurePartController.transform.position);
 
-            UpdatePosition(touchPosition, false);
+            UpdatePosition(slotScreenPosition, false);
 
             gameObject.layer = layerDefault;
         }
@@ -220,10 +220,10 @@ public class StructurePartController : MonoBehaviour
     private void UpdatePosition(Vector3 touchPosition, bool isSnapable)
     {
         var cameraRef = BuildSceneController.Instance.mainCamera;
-        var zValue = transform.parent.TransformPoint(defaultLocalPosition);
+        var homeWorldPosition = transform.parent.TransformPoint(defaultLocalPosition);
         // The screen point is placed at the camera depth of the part's home spot, so it moves in
         // that plane.
-        touchPosition.z = Vector3.Project(zValue - cameraRef.transform.position, cameraRef.transform.forward).magnitude;
+        touchPosition.z = Vector3.Project(homeWorldPosition - cameraRef.transform.position, cameraRef.transform.forward).magnitude;
 
         Vector3 position = cameraRef.ScreenToWorldPoint(touchPosition);
 
@@ -308,15 +308,15 @@ public class StructurePartController : MonoBehaviour
 
     private static bool IsWithinScreenDistance(Camera camera, Vector3 worldPosition0, Vector3 worldPosition1, Vector3 worldDistance)
     {
-        Vector2 world0 = camera.WorldToScreenPoint(worldPosition0);
-        Vector2 world1 = camera.WorldToScreenPoint(worldPosition1);
-        Vector2 world2 = camera.WorldToScreenPoint(worldPosition0 + worldDistance);
+        Vector2 screen0 = camera.WorldToScreenPoint(worldPosition0);
+        Vector2 screen1 = camera.WorldToScreenPoint(worldPosition1);
+        Vector2 screen2 = camera.WorldToScreenPoint(worldPosition0 + worldDistance);
 
-        Vector2 worldDistanceA = world0 - world1;
-        Vector2 worldDistanceB = world0 - world2;
+        Vector2 screenDistanceA = screen0 - screen1;
+        Vector2 screenDistanceB = screen0 - screen2;
 
         // True when the target is nearer on screen than the projected snap radius.
-        return worldDistanceA.sqrMagnitude < worldDistanceB.sqrMagnitude;
+        return screenDistanceA.sqrMagnitude < screenDistanceB.sqrMagnitude;
     }
 
     #endregion

@@ -8,7 +8,7 @@ public class UIManager : MonoBehaviour
     private UIPanelController[] panels;
     private UIPanelController currentPanel;
     private UIPanelController previousPanel;
-    private static bool isChangeingPanel;
+    private static bool isChangingPanel;
     private AudioListener listener;
 
     private static UIManager instance = null;
@@ -25,7 +25,7 @@ public class UIManager : MonoBehaviour
 
     public static bool IsChangingPanel
     {
-        get { return isChangeingPanel; }
+        get { return isChangingPanel; }
     }
 
     public UIPanelController PreviousPanel
@@ -36,7 +36,7 @@ public class UIManager : MonoBehaviour
     public static void ChangePanel(UIPanelController newPanel)
     {
         // Requests made while a change is running are dropped, not queued.
-        if (!isChangeingPanel)
+        if (!isChangingPanel)
             instance.StartCoroutine(instance.CoChangePanel(newPanel));
     }
 
@@ -120,7 +120,7 @@ public class UIManager : MonoBehaviour
     IEnumerator CoChangePanel(UIPanelController newPanel)
     {
         // Passing null clears the current panel without locking out changes.
-        isChangeingPanel = newPanel != null;
+        isChangingPanel = newPanel != null;
 
         if (currentPanel != null && currentPanel.IsHideable)
         {
@@ -154,7 +154,7 @@ public class UIManager : MonoBehaviour
             currentPanel = null;
 
         // The flag is cleared before OnPanelShown, so OnPanelShown may change the panel again.
-        isChangeingPanel = false;
+        isChangingPanel = false;
 
         if (currentPanel != null)
             currentPanel.OnPanelShown();

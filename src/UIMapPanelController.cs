@@ -14,7 +14,7 @@ public class UIMapPanelController : UIPanelController {
 	[SerializeField]
 	private UIMapDestination unlockMapButtonAt;
 	
-	private bool isLocked = false;
+	private bool isInputLocked = false;
 	private bool isMapActive;
 	public bool IsMapActive {
 		get {
@@ -91,10 +91,10 @@ public class UIMapPanelController : UIPanelController {
 	/// Looks a destination up by the scene in which it becomes visible, not by its target scene;
 	/// returns null if there is no match.
 	/// </summary>
-	public UIMapDestination Get(string sceneName) {
+	public UIMapDestination Get(string visibleAtSceneName) {
 		for (int i = 0; i < destinations.Length; i++) {
 			var d = destinations[i];
-			if (d.VisibleAtSceneName.Equals(sceneName)) {
+			if (d.VisibleAtSceneName.Equals(visibleAtSceneName)) {
 				return d;
 			}
 		}
@@ -102,7 +102,7 @@ public class UIMapPanelController : UIPanelController {
 	}
 	
 	private void Unlock(string sceneName) {
-		isLocked = true;
+		isInputLocked = true;
 		StartCoroutine(DoUnlock(sceneName));
 	}
 	
@@ -128,13 +128,13 @@ public class UIMapPanelController : UIPanelController {
 		}
 		Singleton<SoundEffectManager>.Instance.PlaySoundEffect(SoundEffectID.Yay, true);
 		yield return null;
-		isLocked = false;
+		isInputLocked = false;
 	}
 	
 	public IEnumerator TransitionToNext(string sceneName, bool highlight) {
-		// isLocked blocks clicks on the map button and the destinations until the slide-in and any
+		// isInputLocked blocks clicks on the map button and the destinations until the slide-in and any
 		// unlock animation have finished.
-		isMapActive = isLocked = true;
+		isMapActive = isInputLocked = true;
 		gameObject.SetActive(true);
 		grayBackground.collider.enabled = true;
 		CInput.SetInputCaptureEnabled(true);
@@ -199,7 +199,7 @@ public class UIMapPanelController : UIPanelController {
 					destination.StartHighlight();
 				}
 				
-				isLocked = false;
+				isInputLocked = false;
 				EnableButtons();
 				
 				// Waits until the map is closed, either by the player or by a destination click,
@@ -223,7 +223,7 @@ public class UIMapPanelController : UIPanelController {
 					);
 				}
 				isMapActive = false;
-				isLocked = true;
+				isInputLocked = true;
 				
 				while (inoutTime > 0f) {
 					inoutTime = Mathf.Clamp01(inoutTime - Time.unscaledDeltaTime * speed);
@@ -251,7 +251,7 @@ public class UIMapPanelController : UIPanelController {
 		
 		// Cleanup runs even when no destination matches, so input capture and pause are always
 		// released.
-		isLocked = isMapActive = false;
+		isInputLocked = isMapActive = false;
 		
 		CInput.SetInputCaptureEnabled(false);
 		
@@ -293,17 +293,17 @@ public class UIMapPanelController : UIPanelController {
 		mapButton.collider.enabled = enabled;
 	}
 	
-	protected override void ToggleColliders(bool toggleBool) {
+	protected override void ToggleColliders(bool enable) {
 		// Keeps the map button's collider state across the base toggle.
-		var enabled = mapButton.collider.enabled;
+		var mapButtonEnabled = mapButton.collider.enabled;
 		
-		base.ToggleColliders(toggleBool);
+		base.ToggleColliders(enable);
 		
-		EnableMapButton(enabled);
+		EnableMapButton(mapButtonEnabled);
 	}
 	
 	void OnMapButtonClicked() {
-		if (isLocked) {
+		if (isInputLocked) {
 			return;
 		}
 		
@@ -338,13 +338,13 @@ public class UIMapPanelController : UIPanelController {
 	}
 	
 	void OnButtonClicked(string lsSceneName, string sceneName) {
-		if (isLocked) {
+		if (isInputLocked) {
 			return;
 		}
 		
 		// Ends the wait in TransitionToNext, which then slides out and changes scene.
 		isMapActive = false;
-		isLocked = true;
+		isInputLocked = true;
 		DisableButtons();
 		
 		changeToScene = sceneName;

@@ -33,9 +33,9 @@ public class UIOverlayManager : Singleton<UIOverlayManager>
             overlayController.gameObject.SetActive(false);
     }
 
-    void ToggleBackgroundOverlay(bool toggleBool)
+    void ToggleBackgroundOverlay(bool show)
     {
-        StartCoroutine(CoFadeBackground(new Color(0, 0, 0, toggleBool?0.5f:0f)));
+        StartCoroutine(CoFadeBackground(new Color(0, 0, 0, show?0.5f:0f)));
     }
 
     /// <summary>

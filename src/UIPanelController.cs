@@ -35,12 +35,12 @@ public abstract class UIPanelController : MonoBehaviour
         ToggleColliders(true);
     }
 
-    protected virtual void ToggleColliders(bool toggleBool)
+    protected virtual void ToggleColliders(bool enable)
     {
         // The true includes inactive children, so colliders on hidden children are switched as
         // well.
         Collider[] colliders = GetComponentsInChildren<Collider>(true);
         foreach(Collider collider in colliders)
-            collider.enabled = toggleBool;
+            collider.enabled = enable;
     }
 }

@@ -64,8 +64,8 @@ public class UISlidingActivityPanelController : UIPanelController
 	/// </summary>
 	public void ForceHide()
 	{
-        UIPopInTweenController button = slider.GetComponent<UIPopInTweenController>();
-        if(button.IsOnScreen)
+        UIPopInTweenController popIn = slider.GetComponent<UIPopInTweenController>();
+        if(popIn.IsOnScreen)
         {
             StopAllCoroutines();
             StartCoroutine(DoForceHide());

@@ -250,8 +250,8 @@ public class VehicleSelectorController : BuildSceneController
 
 	private IEnumerator CoUnlock()
 	{
-		UIMapPanelController mpc = UIManager.Instance.Get<UIMapPanelController>();
-		mpc.EnableMapButton(false);
+		UIMapPanelController mapPanel = UIManager.Instance.Get<UIMapPanelController>();
+		mapPanel.EnableMapButton(false);
 		
 		// Waits until every flying coin has landed before moving on.
 		Singleton<FlyingCoinManager>.Instance.Spend(selectedVehicleData.Price, selectedVehicleTransform, Camera.main);
@@ -265,7 +265,7 @@ public class VehicleSelectorController : BuildSceneController
 		// Vehicles before the selected one slide 23 units left and those after it 23 right,
 		// clearing the stage.
 		bool isLeft = true;
-		float outPosition = 23f;
+		float slideDistance = 23f;
 		Vector3 newWorldPosition = Vector3.zero;
 
 		for (int i = 0; i < vehicles.Length; i++)
@@ -281,11 +281,11 @@ public class VehicleSelectorController : BuildSceneController
 
 			if (isLeft)
 			{
-				newWorldPosition.x -= outPosition;
+				newWorldPosition.x -= slideDistance;
 			}
 			else
 			{
-				newWorldPosition.x += outPosition;
+				newWorldPosition.x += slideDistance;
 			}
 
 			Go.to(t, 3f, new GoTweenConfig().position(newWorldPosition).setEaseType(GoEaseType.ExpoOut));
@@ -294,7 +294,7 @@ public class VehicleSelectorController : BuildSceneController
 		state = VehicleSelectorState.BuildVehicle;
 		isBuilding = true;
         
-		mpc.EnableMapButton(true);
+		mapPanel.EnableMapButton(true);
 		
 		Vector3 sliderPosition = uiDraggableTransform.localPosition;
 		// The panel is recentred for the build and its old position restored once done.
@@ -325,11 +325,11 @@ public class VehicleSelectorController : BuildSceneController
 
 			if (isLeft)
 			{
-				newWorldPosition.x += outPosition;
+				newWorldPosition.x += slideDistance;
 			}
 			else
 			{
-				newWorldPosition.x -= outPosition;
+				newWorldPosition.x -= slideDistance;
 			}
 
 			Go.to(t, 1f, new GoTweenConfig().position(newWorldPosition).setEaseType(GoEaseType.ExpoOut));

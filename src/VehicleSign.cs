@@ -28,21 +28,21 @@ public class VehicleSign : MonoBehaviour
 
 	private IEnumerator DoHide()
 	{
-		Vector3 s = transform.localScale;
+		Vector3 scale = transform.localScale;
 		// The sign is squashed to a y scale of 0.5, springs back, then rises 20 units before it is
 		// switched off.
-		Vector3 s0 = new Vector3(s.x, 0.5f, s.z);
+		Vector3 squashedScale = new Vector3(scale.x, 0.5f, scale.z);
 		
-		Go.to(transform, 0.5f, new GoTweenConfig().setEaseType(GoEaseType.CubicIn).scale(s0));
+		Go.to(transform, 0.5f, new GoTweenConfig().setEaseType(GoEaseType.CubicIn).scale(squashedScale));
 		
 		yield return new WaitForSeconds(0.5f);
 
-		Go.to(transform, 0.3f, new GoTweenConfig().setEaseType(GoEaseType.CubicIn).scale(s));
+		Go.to(transform, 0.3f, new GoTweenConfig().setEaseType(GoEaseType.CubicIn).scale(scale));
 		
-		Vector3 p = transform.localPosition;
-		p.y += 20f;
+		Vector3 raisedPosition = transform.localPosition;
+		raisedPosition.y += 20f;
 		
-		Go.to(transform, 1f, new GoTweenConfig().localPosition(p).setEaseType(GoEaseType.CubicOut));
+		Go.to(transform, 1f, new GoTweenConfig().localPosition(raisedPosition).setEaseType(GoEaseType.CubicOut));
 		
 		yield return new WaitForSeconds(1f);
 		

@@ -13,7 +13,7 @@ public abstract class GameTest
 	{
 		EngineHost.Reset();
 		// A new start of the game has no panel change running (a static flag would outlive a test).
-		typeof(UIManager).GetField("isChangeingPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		typeof(UIManager).GetField("isChangingPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		EngineHost.Output = null;
 		GooglePlayDownloader.ExpansionFolder = null;
 		Random.seed = 1;
