@@ -65,7 +65,7 @@ public class CutsceneController : BaseSceneController
 	private float[] interactiveSliderAttemptLimits      = { 0.3f, 0.5f, 0.7f, 1f };
 	[SerializeField]
 	private bool useForcedLimit                         = false;
-	private int currentInteractiveSliderValue           = 0;
+	private int snapBackCount                           = 0;
 	
 	[SerializeField]
 	private bool useSnapToAnimationPosition             = false;
@@ -236,7 +236,7 @@ public class CutsceneController : BaseSceneController
 		if ( IsAnimationInteractive() )
 		{
 			// Animation needs interaction, thus switch to new state
-			currentInteractiveSliderValue = 0;
+			snapBackCount = 0;
 			state = CutsceneState.Interactive;
 		}
 
@@ -318,7 +318,7 @@ public class CutsceneController : BaseSceneController
 		UISlidingActivityPanelController.Instance.coll.enabled = true;
 		slider.collider.enabled = true;
 		// Input comes back only after the slider reaches 0, so one push counts as one attempt.
-		currentInteractiveSliderValue++;
+		snapBackCount++;
 		sliderLive = true;
 	}
 

@@ -121,10 +121,10 @@ public class Fire : MonoBehaviour
 			t.localScale = initialScales [i] * Mathf.Clamp01 (percentage * mul);
 		}
 
-		float lft = currentLife / life;
+		float lifeFraction = currentLife / life;
 		
-		treeMaterial.color = Color.Lerp (Color.white, treeBurnColor, lft);
-		treeMaterial.SetColor ("_FireColor", Color.Lerp (Color.white, treeFireColor, lft));
+		treeMaterial.color = Color.Lerp (Color.white, treeBurnColor, lifeFraction);
+		treeMaterial.SetColor ("_FireColor", Color.Lerp (Color.white, treeFireColor, lifeFraction));
 	}
 	
 	void OnParticleCollision (GameObject other)

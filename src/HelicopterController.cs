@@ -92,12 +92,11 @@ public class HelicopterController : MonoBehaviour
 	
 	public Quaternion GetStartRotation ()
 	{
-		Vector3 beginPoint = controller.Pivot.forward * radius;
 		Vector3 lookAtPoint = controller.GetFirePosition (0.5f);
 		
-		beginPoint = (lookAtPoint - GetStartPosition ()).normalized;
+		Vector3 lookDirection = (lookAtPoint - GetStartPosition ()).normalized;
 
-		return Quaternion.LookRotation (beginPoint, Vector3.up);
+		return Quaternion.LookRotation (lookDirection, Vector3.up);
 	}
 	
 	public void SetController (FireController controller)

@@ -33,9 +33,9 @@ public class LocationDataManager : IDataManager {
 
 	public override void Init() {
 
-		SaveDataString sds = SaveDataString.Load(SAVE_ID);
+		SaveDataString saveData = SaveDataString.Load(SAVE_ID);
 		
-		if(sds != null) {
+		if(saveData != null) {
 
 		}
 	}	

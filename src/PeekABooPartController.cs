@@ -18,24 +18,24 @@ public class PeekABooPartController : MonoBehaviour {
 	void OnDrag() {
 		Vector3 dragPosScreen = CameraInputController.Instance.CurrentInputTouchPosition;
 
-		Vector3 defaultPos = base.transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
+		Vector3 defaultPos = transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
 		
 		// The depth is the camera distance to the rest position, so the drag stays on that plane.
 		dragPosScreen.z = (defaultPos - CameraInputController.Instance.transform.position).magnitude;
 		
 		Vector3 dragPos  = CameraInputController.Instance.camera.ScreenToWorldPoint(dragPosScreen);
 		
-		Vector3 moveSum = dragPos - defaultPos;
+		Vector3 dragOffset = dragPos - defaultPos;
 
-		float mag = moveSum.magnitude;
+		float mag = dragOffset.magnitude;
 
 		// Beyond 3.5 units the pull is damped. At a magnitude of 5.5 the offset becomes 3.5 + 2 *
 		// 0.15 = 3.8.
 		if (mag > 3.5f) {
-			moveSum = moveSum.normalized * (3.5f + (mag - 3.5f) * .15f);
+			dragOffset = dragOffset.normalized * (3.5f + (mag - 3.5f) * .15f);
 
 			if (!isPeeked) {
-				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), base.transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition), CameraInputController.Instance.camera, true);
+				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition), CameraInputController.Instance.camera, true);
 				
 				isPeeked = true;
 
@@ -45,34 +45,34 @@ public class PeekABooPartController : MonoBehaviour {
 		}
 
         // Parts can be lifted but never pushed below their rest height.
-        moveSum.y = Mathf.Max(moveSum.y, 0);
-		base.transform.position = defaultPos + moveSum + offset;
+        dragOffset.y = Mathf.Max(dragOffset.y, 0);
+		transform.position = defaultPos + dragOffset + offset;
 
 	}
 	
 	void OnPress(bool press) {
 		if (press) {
 			// cancel
-			Go.killAllTweensWithTarget(base.transform);
+			Go.killAllTweensWithTarget(transform);
 		} else {
 			
-			Vector3 endPos = base.transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
+			Vector3 endPos = transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition);
 			
 			// On release the part arcs 8 units up and bounces down to its rest position.
-			GoSpline moveSpine = new GoSpline(new Vector3[] {
-				base.transform.position, 
+			GoSpline moveSpline = new GoSpline(new Vector3[] {
+				transform.position, 
 				endPos + Vector3.up * 8, 
 				endPos
 			});
-			moveSpine.buildPath();
+			moveSpline.buildPath();
 			
-			Go.to(base.transform, 0.8f, new GoTweenConfig().positionPath(moveSpine).setEaseType(GoEaseType.BounceOut));
+			Go.to(transform, 0.8f, new GoTweenConfig().positionPath(moveSpline).setEaseType(GoEaseType.BounceOut));
 		}
 	}
 
 	void Nudge() {
 		if (!isPeeked) {
-			Go.to(base.transform, 0.5f, new GoTweenConfig().shake(new Vector3(0.2f, 0.2f, 0.2f)));
+			Go.to(transform, 0.5f, new GoTweenConfig().shake(new Vector3(0.2f, 0.2f, 0.2f)));
 	        
 			// It keeps nudging every 3 to 9 seconds until it is peeked.
 			Invoke("Nudge", Random.Range(3f, 9f));
@@ -84,6 +84,6 @@ public class PeekABooPartController : MonoBehaviour {
 	}
 
 	void Awake() {
-		defaultLocalPosition = base.transform.localPosition;
+		defaultLocalPosition = transform.localPosition;
 	}
 }

@@ -10,12 +10,12 @@ using UnityEngine;
 /// </summary>
 public class SaveDataString
 {
-	private string savestringkey;
+	private string saveKey;
 	private Dictionary<string, string[]> saveDict = new Dictionary<string, string[]> ();
 	
 	public SaveDataString (string key)
 	{
-		savestringkey = key;
+		saveKey = key;
 	}
 	
 	/// <summary>
@@ -24,11 +24,11 @@ public class SaveDataString
 	/// <param name="key">Key</param>
 	public static SaveDataString Load (string key)
 	{
-		SaveDataString load = new SaveDataString (key);
-		load.Load ();
+		SaveDataString saveData = new SaveDataString (key);
+		saveData.Load ();
 		
-		if (load.saveDict.Count > 0)
-			return load;
+		if (saveData.saveDict.Count > 0)
+			return saveData;
 		else
 			return new SaveDataString (key);
 	}
@@ -180,14 +180,14 @@ public class SaveDataString
 	/// </summary>
 	public void Save ()
 	{
-		PlayerPrefs.SetString (savestringkey, CreateFormattedSaveString ());
+		PlayerPrefs.SetString (saveKey, CreateFormattedSaveString ());
 	}
 	
 	private void Load ()
 	{
-		if (PlayerPrefs.HasKey (savestringkey))
+		if (PlayerPrefs.HasKey (saveKey))
 		{
-			DecryptSaveString (PlayerPrefs.GetString (savestringkey, "#cheater#"));
+			ParseSaveString (PlayerPrefs.GetString (saveKey, "#cheater#"));
 		}
 	}
 	
@@ -218,7 +218,7 @@ public class SaveDataString
 	/// Runs only into an empty dictionary; the "#cheater#" marker is the fallback passed to
 	/// GetString and leaves the data empty.
 	/// </summary>
-	private void DecryptSaveString (string saveString)
+	private void ParseSaveString (string saveString)
 	{
 		if (saveDict.Count > 0)
 			return;

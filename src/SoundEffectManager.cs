@@ -131,9 +131,9 @@ public class SoundEffectManager : Singleton<SoundEffectManager>
 	    }
     }
 
-    private SoundEffectController InstantiateSoundEffectController(int id)
+    private SoundEffectController InstantiateSoundEffectController(int index)
     {
-	    var go = new GameObject("SoundFX Audio Source " + id);
+	    var go = new GameObject("SoundFX Audio Source " + index);
 	    go.transform.parent = transform;
 
         return go.AddComponent<SoundEffectController>();

@@ -9,7 +9,7 @@ public class SurferCoinController : CoinController
 
 	[SerializeField]
 	private Renderer shadowRenderer;
-	private Vector3 position      = Vector3.zero;
+	private Vector3 startPosition = Vector3.zero;
 
 	//====================
 	// PUBLIC METHODS
@@ -18,7 +18,7 @@ public class SurferCoinController : CoinController
 	{
 		// The position at Set is the base height used by FixedUpdate.
 		this.controller       = controller;
-		position              = transform.position;
+		startPosition         = transform.position;
 	}
 
 	//====================
@@ -36,7 +36,7 @@ public class SurferCoinController : CoinController
 		// Height eases from the base height toward 1 by (dz + 8) * 0.025, where dz is the coin's z
 		// minus the controller's. dz = -8 keeps the base height, dz = 12 is halfway, and dz of 32
 		// or more gives 1, since Lerp clamps t.
-		position.y            = Mathf.Lerp(this.position.y,
+		position.y            = Mathf.Lerp(startPosition.y,
 										   1f,
 										   (transform.position.z - controller.transform.position.z + 8) * 0.025f);
 

@@ -58,7 +58,7 @@ public class SurferTrackController : MonoBehaviour {
 		// Random.Range with ints excludes the maximum, so a row holds between min and max minus
 		// one coins.
 		int coinsLeft = Random.Range(minimumNumberOfCoinsPerRow, maximumNumberOfCoinsPerRow);
-		int coinGroupsLeft = 0;
+		int coinsSinceTrigger = 0;
 		for (int i = 0; i < numberOfCoins; i++) {
 			if (coinsLeft <= 0) {
 				// From an edge lane the next row jumps to an inner lane; from an inner lane it
@@ -75,14 +75,14 @@ public class SurferTrackController : MonoBehaviour {
 			
 			// After every maximumCoinGroupsCount coins an animation trigger goes in the middle
 			// lane, and an extra gap follows it.
-			if (coinGroupsLeft == maximumCoinGroupsCount) {
+			if (coinsSinceTrigger == maximumCoinGroupsCount) {
 				var triggerObj = (GameObject) Instantiate(animationTriggerPrefab);
 				triggerObj.transform.parent = transform;
 				triggerObj.transform.position = GetCoinPosition(1, distance);
 				triggerObj.SetActive(true);
 				triggerObj.GetComponent<SurferAnimationTrigger>().Set(this);
 				
-				coinGroupsLeft = 0;
+				coinsSinceTrigger = 0;
 				distance += distanceBetweenCoinGroups;
 			}
 			
@@ -96,7 +96,7 @@ public class SurferTrackController : MonoBehaviour {
 			obj.GetComponent<SurferCoinController>().Set(this);
 			
 			coinsLeft--;
-			coinGroupsLeft++;
+			coinsSinceTrigger++;
 		}
 		
 		// Move the end

@@ -10,22 +10,22 @@ public class ToggleAnimationController : MonoBehaviour {
 
 	void OnClick() {
 
-		base.animation[base.animation.clip.name].speed = isForward ? 1: -1;
-		base.animation[base.animation.clip.name].time = isForward ? 0 : base.animation[base.animation.clip.name].length ;
+		animation[animation.clip.name].speed = isForward ? 1: -1;
+		animation[animation.clip.name].time = isForward ? 0 : animation[animation.clip.name].length ;
 
 		// open || close next
 		// forward || backward
 
-		if (!base.animation.isPlaying) {
+		if (!animation.isPlaying) {
 			// Play is not restarted while playing, so a reversed click turns the current playback
 			// around.
-			base.animation.Play();	
+			animation.Play();	
 		}
 		
 		isForward = !isForward;
 
 		if (!isPeeked) {
-			FlyingCoinManager.Instance.Collect(Random.Range(2, 7), base.transform, CameraInputController.Instance.camera, true);
+			FlyingCoinManager.Instance.Collect(Random.Range(2, 7), transform, CameraInputController.Instance.camera, true);
 			isPeeked = true;
 		}
 
