@@ -35,7 +35,7 @@ public class PeekABooPartController : MonoBehaviour {
 			dragOffset = dragOffset.normalized * (3.5f + (mag - 3.5f) * .15f);
 
 			if (!isPeeked) {
-				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), transform.parent.localToWorldMatrix.MultiplyPoint(defaultLocalPosition), CameraInputController.Instance.camera, true);
+				FlyingCoinManager.Instance.Collect(Random.Range(2, 7), defaultPos, CameraInputController.Instance.camera, true);
 				
 				isPeeked = true;
 
